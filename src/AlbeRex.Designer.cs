@@ -1,0 +1,50 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace CYNOTEC.Controls.AlbeRex
+{
+    partial class AlbeRex : UserControl
+    {
+        /// <summary>
+        /// Erforderliche Designervariable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Verwendete Ressourcen bereinigen.
+        /// </summary>
+        /// <param name="disposing">True, wenn verwaltete Ressourcen gelöscht werden sollen; andernfalls False.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Vom Komponenten-Designer generierter Code
+
+        /// <summary>
+        /// Erforderliche Methode für die Designerunterstützung.
+        /// Der Inhalt der Methode darf nicht mit dem Code-Editor geändert werden.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // AlbeRex
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BorderStyle = BorderStyle.FixedSingle;
+            this.DoubleBuffered = true;
+            this.MinimumSize = new System.Drawing.Size(82, 486);
+            this.Name = "AlbeRex";
+            this.Size = new System.Drawing.Size(80, 486);
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}
