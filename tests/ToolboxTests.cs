@@ -14,28 +14,19 @@ namespace CYNOTEC.Controls.AlbeRex.Tests
         {
             public readonly Dictionary<string, Dictionary<string, object>> Keys = new Dictionary<string, Dictionary<string, object>>();
 
-            public override string CodeBase { get { return "file:///opt/controls/AlbeRex.dll"; } }
-            public override Type ComponentType { get { return typeof(AlbeRex); } }
-            public override string ComponentPath { get { throw new NotImplementedException(); } }
-            public override string InprocServerPath { get { throw new NotImplementedException(); } }
-            public override TextWriter Log { get { throw new NotImplementedException(); } }
-            public override RegistrationMethod RegistrationMethod { get { throw new NotImplementedException(); } }
-            public override string RootFolder { get { throw new NotImplementedException(); } }
+            public override string CodeBase => "file:///opt/controls/AlbeRex.dll";
+            public override Type ComponentType => typeof(AlbeRex);
+            public override string ComponentPath => throw new NotImplementedException();
+            public override string InprocServerPath => throw new NotImplementedException();
+            public override TextWriter Log => throw new NotImplementedException();
+            public override RegistrationMethod RegistrationMethod => throw new NotImplementedException();
+            public override string RootFolder => throw new NotImplementedException();
 
-            public override RegistrationAttribute.Key CreateKey(string name)
-            {
-                Keys[name] = new Dictionary<string, object>();
-                return new RecordingKey(Keys[name]);
-            }
-
-            public override void RemoveKey(string name)
-            {
-                Keys.Remove(name);
-            }
-
-            public override string EscapePath(string str) { throw new NotImplementedException(); }
-            public override void RemoveKeyIfEmpty(string name) { throw new NotImplementedException(); }
-            public override void RemoveValue(string keyname, string valuename) { throw new NotImplementedException(); }
+            public override RegistrationAttribute.Key CreateKey(string name) => new RecordingKey(Keys[name] = new Dictionary<string, object>());
+            public override void RemoveKey(string name) => Keys.Remove(name);
+            public override string EscapePath(string str) => throw new NotImplementedException();
+            public override void RemoveKeyIfEmpty(string name) => throw new NotImplementedException();
+            public override void RemoveValue(string keyname, string valuename) => throw new NotImplementedException();
         }
 
         private class RecordingKey : RegistrationAttribute.Key
@@ -47,13 +38,9 @@ namespace CYNOTEC.Controls.AlbeRex.Tests
                 _values = values;
             }
 
-            public override void SetValue(string valueName, object value)
-            {
-                _values[valueName] = value;
-            }
-
+            public override void SetValue(string valueName, object value) => _values[valueName] = value;
             public override void Close() { }
-            public override RegistrationAttribute.Key CreateSubkey(string name) { throw new NotImplementedException(); }
+            public override RegistrationAttribute.Key CreateSubkey(string name) => throw new NotImplementedException();
         }
 
         [Fact]
