@@ -171,14 +171,14 @@ namespace CYNOTEC.Controls.AlbeRex
             // of the 19-pin right column.
             rowYCoordFirst = rowYCoord + (rowUnit + pinHeight) / 2;
 
-            /// Pins 1 - 18
+            // Pins 1 - 18
             for (int i = 0; i < _pinNumRowMax - 1; i++)
             {
                 _connectorCommon.Pins[i].SetLocation(columnLeft, rowYCoordFirst);
                 rowYCoordFirst += rowUnit + pinHeight;
             }
 
-            /// Pins 19 - 37
+            // Pins 19 - 37
             for (int i = _pinNumRowMax - 1; i < _pinCount; i++)
             {
                 _connectorCommon.Pins[i].SetLocation(columnRight, rowYCoord);
@@ -360,7 +360,7 @@ namespace CYNOTEC.Controls.AlbeRex
             pinRect.Y = yRowCoordFirst;
             pinRect.Width = _pinPdfHeight;
             pinRect.Height = _pinPdfHeight;
-            /// Pins 1 - 18
+            // Pins 1 - 18
             for (int i = 0; i < _pinNumRowMax - 1; i++)
             {
                 _connectorCommon.Pins[i].DrawPdfPin(xGraphics, pinRect);
@@ -371,7 +371,7 @@ namespace CYNOTEC.Controls.AlbeRex
 
             pinRect.X = columnRight;
             pinRect.Y = yRowCoord;
-            /// Pins 19 - 37
+            // Pins 19 - 37
             for (int i = _pinNumRowMax - 1; i < _pinCount; i++)
             {
                 _connectorCommon.Pins[i].DrawPdfPin(xGraphics, pinRect);
